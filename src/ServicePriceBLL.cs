@@ -27,7 +27,7 @@ namespace RevenueBLL
         /// Marked as the default select method for data-bound screens.
         /// </summary>
         [DataObjectMethod(DataObjectMethodType.Select, true)]
-        public Revenue.ServicePriceDataTable GetPrice(int accFlightId, int serviceId, int contractId) 
+        public RevenueDAL.Revenue.ServicePriceDataTable GetPrice(int accFlightId, int serviceId, int contractId) 
         {
             return Adapter.GetServicePrice(accFlightId, serviceId, contractId);
         }

@@ -1,0 +1,182 @@
+-- The Revenue database: its tables, and the functions that the table adapters call, each named
+-- after its adapter and method. Dates are compared by day; flight times are text "HHmm".
+
+create table Flight (
+    FlightId serial primary key,
+    FlightNo text not null default '',
+    FlightDate date not null default '1900-01-01',
+    Direction text not null default '', -- 'A' arrival, 'D' departure
+    BaseStation text not null default '',
+    ScheduledTime text not null default '',
+    EstimatedTime text not null default '',
+    ActualTime text not null default '',
+    ChockTime text not null default '',
+    CheckinClosedTime text not null default '',
+    BoardingStart text not null default '',
+    BoardingFinish text not null default '',
+    CheckinCounter text not null default '',
+    Route text not null default '',
+    ACRegNo text not null default '',
+    ACType text not null default '',
+    ParkingBay text not null default '',
+    Gate text not null default '',
+    FlightNature text not null default '',
+    FlightType text not null default '',
+    Remarks text not null default '',
+    Status text not null default ''
+);
+
+-- One billable record: an arrival and a departure flight linked. The columns up to IsFlight are
+-- in the order of accflight_save's parameters.
+create table AccFlight (
+    AccFlightId serial primary key,
+    ArrFlightId int, ArrFlightNo text, ArrFlightDate date, STA text, ETA text, ATA text, ChockOnTime text,
+    ArrRoute text, ArrACRegNo text, ArrACType text, ArrParkingBay text, ArrGate text, ArrFlightNature text,
+    ArrFlightType text, ArrRemarks text, ArrStatus text,
+    DepFlightId int, DepFlightNo text, DepFlightDate date, STD text, ETD text, ATD text, ChockOffTime text,
+    CIClosedTime text, BSD text, BFD text, DepRoute text, DepACRegNo text, DepACType text, DepParkingBay text,
+    DepGate text, DepFlightNature text, DepFlightType text, DepRemarks text, DepStatus text,
+    Route text, CheckStatus text, Remarks text, Status text, UserId text, UsedFor text, IsFlight boolean,
+    GhldInvoiceId int, -- null until invoiced
+    ExtraServiceStatus text not null default '',
+    PushedBackTime timestamp,
+    TowedTime timestamp
+);
+
+create table Service (
+    ServiceId serial primary key,
+    ServiceCode text not null unique,
+    Name text not null,
+    Kind text not null, -- "Basic Charge", "Service Charge", …
+    Unit text not null  -- "Hour(s)", "Flight(s)", …
+);
+
+-- The services given to a record. The columns up to HasDetail are in the order of
+-- accflightrevenue_addnew's parameters.
+create table AccFlightRevenue (
+    AccFlightRevenueId serial primary key,
+    AccFlightId int not null references AccFlight on delete cascade,
+    ServiceId int not null references Service,
+    Quantity real, ServingTime text, FromTime timestamp, ToTime timestamp, FromTimeText text, ToTimeText text,
+    Rate numeric, Amount numeric, VAT numeric, Currency text, Remarks text, Remarks2 text, AdviceNote text,
+    ServicePriceId int, Capacity text, UserId text, ServingNo int, HasDetail boolean,
+    TotalMinute int generated always as (floor(extract(epoch from ToTime - FromTime) / 60)) stored
+);
+
+create table AccFlightRevenueDetail (
+    AccFlightRevenueDetailId serial primary key,
+    AccFlightRevenueId int not null references AccFlightRevenue on delete cascade,
+    ServingNo int, FromTime text, ToTime text, Quantity int, AdviceNote text, Remarks text, ServingTime text
+);
+
+create table Contract (
+    ContractID serial primary key,
+    Carrier text not null,
+    FromDate date not null,
+    ToDate date not null
+);
+
+-- A contract's terms for a service: the block length that further blocks are charged by (0 for
+-- none) and the VAT percent.
+create table ContractService (
+    ContractId int not null references Contract,
+    ServiceId int not null references Service,
+    BlockMinute int not null default 0,
+    VAT numeric not null default 0,
+    primary key (ContractId, ServiceId)
+);
+
+create table ServicePrice (
+    ServicePriceId serial primary key,
+    ContractId int not null references Contract,
+    ServiceId int not null references Service,
+    Capacity text not null default '', -- the aircraft type, '' for any
+    Price numeric not null,
+    Currency text not null,
+    SecondBlockCharge numeric not null default 0
+);
+
+create table GHLDInvoice (
+    GHLDInvoiceId serial primary key,
+    Carrier text not null,
+    InvoiceType text not null,
+    FlightType text not null,
+    RouteType text not null, -- 'D', 'I' or 'A' for all
+    FromDate date not null,
+    ToDate date not null,
+    Status text not null -- 'LK' when locked
+);
+
+create table ListCity (
+    CityCode text primary key,
+    RouteType text not null -- 'D' domestic, 'I' international
+);
+
+-- Flight
+create function flight_getbykey(int) returns setof Flight language sql as $$
+    select * from Flight where FlightId = $1 $$;
+
+-- (flightNo, date, direction, baseStation)
+create function flight_getbydetails(text, timestamp, text, text) returns setof Flight language sql as $$
+    select * from Flight where FlightNo = $1 and FlightDate = $2::date and Direction = $3 and BaseStation = $4 $$;
+
+-- AccFlight
+create function accflight_getbykey(int) returns setof AccFlight language sql as $$
+    select * from AccFlight where AccFlightId = $1 $$;
+
+-- (arrFlightNo, arrFlightDate, depFlightNo, depFlightDate, usedFor)
+create function accflight_getbydetail(text, timestamp, text, timestamp, text) returns setof AccFlight language sql as $$
+    select * from AccFlight where ArrFlightNo = $1 and ArrFlightDate = $2::date and DepFlightNo = $3 and DepFlightDate = $4::date
+        and UsedFor = $5 order by AccFlightId $$;
+
+-- (arrFlightId, depFlightId, usedFor, mode): mode 0 the record holding both flights, 1 any record
+-- holding either.
+create function accflight_getbydetailid(int, int, text, int) returns setof AccFlight language sql as $$
+    select * from AccFlight where UsedFor = $3 and case when $4 = 0 then ArrFlightId = $1 and DepFlightId = $2
+        else ($1 <> 0 and ArrFlightId = $1) or ($2 <> 0 and DepFlightId = $2) end order by AccFlightId $$;
+
+-- (date, baseStation, mode): the records with a flight at that base on that date; mode 1 only
+-- those holding both an arrival and a departure.
+create function accflight_getflightslinked(timestamp, text, int) returns setof AccFlight language sql as $$
+    select * from AccFlight a where exists (select 1 from Flight f where f.FlightId in (a.ArrFlightId, a.DepFlightId)
+        and f.FlightDate = $1::date and f.BaseStation = $2) and ($3 = 0 or (a.ArrFlightId <> 0 and a.DepFlightId <> 0))
+        order by a.AccFlightId $$;
+
+-- Inserts when the id is 0, else updates; the other parameters follow AccFlight's columns.
+create function accflight_save(int, int, text, timestamp, text, text, text, text, text, text, text, text, text, text, text, text, text,
+    int, text, timestamp, text, text, text, text, text, text, text, text, text, text, text, text, text, text, text, text,
+    text, text, text, text, text, text, boolean) returns setof AccFlight language plpgsql as $$
+declare id int := $1;
+begin
+    if id = 0 then
+        insert into AccFlight values (default, $2, $3, $4, $5, $6, $7, $8, $9, $10, $11, $12, $13, $14, $15, $16, $17,
+            $18, $19, $20, $21, $22, $23, $24, $25, $26, $27, $28, $29, $30, $31, $32, $33, $34, $35, $36,
+            $37, $38, $39, $40, $41, $42, $43) returning AccFlightId into id;
+    else
+        update AccFlight set (ArrFlightId, ArrFlightNo, ArrFlightDate, STA, ETA, ATA, ChockOnTime, ArrRoute, ArrACRegNo, ArrACType,
+            ArrParkingBay, ArrGate, ArrFlightNature, ArrFlightType, ArrRemarks, ArrStatus,
+            DepFlightId, DepFlightNo, DepFlightDate, STD, ETD, ATD, ChockOffTime, CIClosedTime, BSD, BFD, DepRoute, DepACRegNo,
+            DepACType, DepParkingBay, DepGate, DepFlightNature, DepFlightType, DepRemarks, DepStatus,
+            Route, CheckStatus, Remarks, Status, UserId, UsedFor, IsFlight)
+          = ($2, $3, $4, $5, $6, $7, $8, $9, $10, $11, $12, $13, $14, $15, $16, $17,
+            $18, $19, $20, $21, $22, $23, $24, $25, $26, $27, $28, $29, $30, $31, $32, $33, $34, $35, $36,
+            $37, $38, $39, $40, $41, $42, $43) where AccFlightId = id;
+    end if;
+    return query select * from AccFlight where AccFlightId = id;
+end $$;
+
+-- (chockOn, chockOff, pushedBackTime, towedTime, accFlightId)
+create function accflight_updatechockpushtowtime(timestamp, timestamp, timestamp, timestamp, int) returns setof AccFlight language sql as $$
+    update AccFlight set ChockOnTime = to_char($1, 'HH24MI'), ChockOffTime = to_char($2, 'HH24MI'), PushedBackTime = $3, TowedTime = $4
+        where AccFlightId = $5 returning * $$;
+
+create function accflight_updateextraservicestatus(int, text) returns setof AccFlight language sql as $$
+    update AccFlight set ExtraServiceStatus = $2 where AccFlightId = $1 returning * $$;
+
+-- (accFlightId, arrParkingBay, depParkingBay)
+create function accflight_updateparkingbay(int, text, text) returns setof AccFlight language sql as $$
+    update AccFlight set ArrParkingBay = $2, DepParkingBay = $3 where AccFlightId = $1 returning * $$;
+
+-- Deletes the record and, through the references, its service lines and their details.
+create function accflight_deleteaccflight(int) returns void language sql as $$
+    delete from AccFlight where AccFlightId = $1 $$;
