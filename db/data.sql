@@ -5,3 +5,8 @@ insert into Flight (FlightNo, FlightDate, Direction, BaseStation, ScheduledTime,
     ('VN211', '2026-12-01', 'D', 'SGN', '1100', '1105', '1110', '1100', '1020', '1030', '1050', 'C1-C4', 'SGN-BKK', 'VN-A321', 'A321', '14', '6', 'PAX', 'SCH', '', 'OK'),
     ('SQ180', '2026-12-01', 'A', 'SGN', '1200', '1200', '1158', '0000', '', '', '', '', 'SIN-SGN', '9V-SMA', 'A350', '3', '1', 'PAX', 'SCH', '', 'OK'),
     ('SQ181', '2026-12-01', 'D', 'SGN', '1330', '1330', '1335', '', '1250', '1300', '1320', 'D1-D2', 'SGN-SIN', '9V-SMA', 'A350', '3', '1', 'PAX', 'SCH', '', 'OK');
+
+insert into Service (ServiceCode, Name, Kind, Unit) values
+    ('BASIC', 'Basic ground handling', 'Basic Charge', 'Flight(s)'),
+    ('GPU', 'Ground power unit', 'Service Charge', 'Hour(s)'),
+    ('WCH', 'Wheelchair', 'Service Charge', 'Pax(s)');

@@ -180,3 +180,55 @@ create function accflight_updateparkingbay(int, text, text) returns setof AccFli
 -- Deletes the record and, through the references, its service lines and their details.
 create function accflight_deleteaccflight(int) returns void language sql as $$
     delete from AccFlight where AccFlightId = $1 $$;
+
+-- AccFlightRevenue
+-- (accFlightId, serviceKind, serviceId as text, '' for any service)
+create function accflightrevenue_getbyaccflightid(int, text, text) returns setof AccFlightRevenue language sql as $$
+    select r.* from AccFlightRevenue r join Service s on s.ServiceId = r.ServiceId
+        where r.AccFlightId = $1 and s.Kind = $2 and ($3 = '' or r.ServiceId = $3::int) order by r.AccFlightRevenueId $$;
+
+-- (accFlightId, serviceId, servingNo)
+create function accflightrevenue_getbydetail(int, int, int) returns setof AccFlightRevenue language sql as $$
+    select * from AccFlightRevenue where AccFlightId = $1 and ServiceId = $2 and ServingNo = $3 $$;
+
+-- The parameters follow AccFlightRevenue's columns.
+create function accflightrevenue_addnew(int, int, real, text, timestamp, timestamp, text, text, numeric, numeric, numeric, text, text, text, text,
+    int, text, text, int, boolean) returns setof AccFlightRevenue language sql as $$
+    insert into AccFlightRevenue values (default, $1, $2, $3, $4, $5, $6, $7, $8, $9, $10, $11, $12, $13, $14, $15, $16, $17, $18, $19, $20)
+        returning * $$;
+
+-- (accFlightRevenueId, then the parameters of accflightrevenue_addnew)
+create function accflightrevenue_updateaccflightrevenue(int, int, int, real, text, timestamp, timestamp, text, text, numeric, numeric, numeric, text,
+    text, text, text, int, text, text, int, boolean) returns setof AccFlightRevenue language sql as $$
+    update AccFlightRevenue set (AccFlightId, ServiceId, Quantity, ServingTime, FromTime, ToTime, FromTimeText, ToTimeText, Rate, Amount, VAT,
+        Currency, Remarks, Remarks2, AdviceNote, ServicePriceId, Capacity, UserId, ServingNo, HasDetail)
+      = ($2, $3, $4, $5, $6, $7, $8, $9, $10, $11, $12, $13, $14, $15, $16, $17, $18, $19, $20, $21) where AccFlightRevenueId = $1 returning * $$;
+
+-- (accFlightRevenueId, rate, amount, vat, currency, remarks, servicePriceId, capacity, userId)
+create function accflightrevenue_updateamount(int, numeric, numeric, numeric, text, text, int, text, text) returns setof AccFlightRevenue language sql as $$
+    update AccFlightRevenue set (Rate, Amount, VAT, Currency, Remarks, ServicePriceId, Capacity, UserId) = ($2, $3, $4, $5, $6, $7, $8, $9)
+        where AccFlightRevenueId = $1 returning * $$;
+
+create function accflightrevenue_deletebyaccflightid(int) returns void language sql as $$
+    delete from AccFlightRevenue where AccFlightId = $1 $$;
+
+-- AccFlightRevenueDetail: (accFlightRevenueId, servingNo, from, to, quantity, adviceNote, remarks, servingTime)
+create function accflightrevenuedetail_addnew(int, int, text, text, int, text, text, text) returns setof AccFlightRevenueDetail language sql as $$
+    insert into AccFlightRevenueDetail values (default, $1, $2, $3, $4, $5, $6, $7, $8) returning * $$;
+
+-- Service
+create function service_getbykey(int) returns setof Service language sql as $$
+    select * from Service where ServiceId = $1 $$;
+
+create function service_getbyservicecode(text) returns setof Service language sql as $$
+    select * from Service where ServiceCode = $1 $$;
+
+-- (kind, accFlightId, mode): the services of that kind beside the record's lines for them; mode 0
+-- every service of the kind, 1 only those that the record has.
+create function sel_serviceandaccflightrevenue(text, int, int) returns table (ServiceId int, ServiceCode text, Name text, Kind text, Unit text,
+    AccFlightRevenueId int, ServingNo int, Quantity real, TotalMinute int, Rate numeric, Amount numeric, VAT numeric, Currency text, Remarks text)
+    language sql as $$
+    select s.ServiceId, s.ServiceCode, s.Name, s.Kind, s.Unit, r.AccFlightRevenueId, r.ServingNo, r.Quantity, r.TotalMinute, r.Rate, r.Amount,
+        r.VAT, r.Currency, r.Remarks
+    from Service s left join AccFlightRevenue r on r.ServiceId = s.ServiceId and r.AccFlightId = $2
+    where s.Kind = $1 and ($3 = 0 or r.AccFlightRevenueId is not null) order by s.ServiceId, r.ServingNo $$;
