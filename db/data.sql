@@ -10,3 +10,13 @@ insert into Service (ServiceCode, Name, Kind, Unit) values
     ('BASIC', 'Basic ground handling', 'Basic Charge', 'Flight(s)'),
     ('GPU', 'Ground power unit', 'Service Charge', 'Hour(s)'),
     ('WCH', 'Wheelchair', 'Service Charge', 'Pax(s)');
+
+-- VN's contract for 2026: ground power billed by the hour in blocks of 60 minutes, with a price
+-- for the A321 and one for any aircraft type; wheelchairs at one price; no terms for BASIC.
+insert into Contract (Carrier, FromDate, ToDate) values ('VN', '2026-01-01', '2026-12-31');
+insert into ContractService (ContractId, ServiceId, BlockMinute, VAT)
+    select ContractID, ServiceId, case ServiceCode when 'GPU' then 60 else 0 end, 10 from Contract, Service where ServiceCode in ('GPU', 'WCH');
+insert into ServicePrice (ContractId, ServiceId, Capacity, Price, Currency, SecondBlockCharge)
+    select ContractID, ServiceId, Capacity, Price, 'USD', Charge from Contract, Service,
+        (values ('GPU', 'A321', 50, 40), ('GPU', '', 45, 35), ('WCH', '', 10, 0), ('BASIC', '', 300, 0)) v (Code, Capacity, Price, Charge)
+    where ServiceCode = Code;

@@ -232,3 +232,28 @@ create function sel_serviceandaccflightrevenue(text, int, int) returns table (Se
         r.VAT, r.Currency, r.Remarks
     from Service s left join AccFlightRevenue r on r.ServiceId = s.ServiceId and r.AccFlightId = $2
     where s.Kind = $1 and ($3 = 0 or r.AccFlightRevenueId is not null) order by s.ServiceId, r.ServingNo $$;
+
+-- Contracts and pricing
+-- (carrier, date): the carrier's contracts in force on that date.
+create function contract_getbycarrier(text, timestamp) returns setof Contract language sql as $$
+    select * from Contract where Carrier = $1 and $2::date between FromDate and ToDate order by ContractID $$;
+
+-- (contractId, serviceId)
+create function contractservice_getbydetail(int, int) returns setof ContractService language sql as $$
+    select * from ContractService where ContractId = $1 and ServiceId = $2 $$;
+
+-- (accFlightId, serviceId, contractId): the price for the record's aircraft type before the one for any.
+create function serviceprice_getserviceprice(int, int, int) returns setof ServicePrice language sql as $$
+    select p.* from ServicePrice p join AccFlight a on p.Capacity in ('', a.ArrACType, a.DepACType)
+        where a.AccFlightId = $1 and p.ServiceId = $2 and p.ContractId = $3 order by p.Capacity = '' $$;
+
+-- (accFlightId, contractId, serviceId, quantity, totalMinute, rate, secondBlockCharge): amount =
+-- quantity × rate, plus secondBlockCharge for each further block begun once totalMinute runs past
+-- the first block of the terms; vat = amount × the terms' VAT percent. Both are null when the
+-- contract has no terms for the service.
+create function accflightrevenue_calculateextraservicecharge(int, int, int, real, int, numeric, numeric, out Amount numeric, out VAT numeric)
+    language sql as $$
+    select t.Amount, t.Amount * c.VAT / 100 from ContractService c,
+        lateral (select $4::numeric * $6 + case when c.BlockMinute > 0 and $5 > c.BlockMinute
+            then ceil(($5 - c.BlockMinute)::numeric / c.BlockMinute) * $7 else 0 end as Amount) t
+    where c.ContractId = $2 and c.ServiceId = $3 $$;

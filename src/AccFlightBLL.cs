@@ -103,20 +103,20 @@ namespace RevenueBLL
             FlightUtils.SplitRoute(route, ref arrRoute, ref depRoute);
 
             FlightBLL.FlightBLL fm = new FlightBLL.FlightBLL();
-            // A missing flight number leaves its id at 0 and puts a fixed placeholder date on that
-            // side instead of the caller's date.
+            // A missing flight number leaves its id at 0 and puts Constants.NULL_DATE on that side
+            // instead of the caller's date.
             if (arrFlightNo != null && arrFlightNo != "")
             {
                 fm.GetByDetails(arrFlightNo, arrFlightDate, "A", out arrFlightId, out sta, out eta, out ata, out arrchockOnTime,
                     out arrCiClosedTime, out arrBsd, out arrBfd, out arrCounter, out arrParkingBay, out arrGate, out arrStatus, out arrRemarks, baseStation);
             }
             else
-                arrFlightDate = new DateTime(1990, 01, 01);
+                arrFlightDate = Constants.NULL_DATE;
             if (depFlightNo != null && depFlightNo != "")
                 fm.GetByDetails(depFlightNo, depFlightDate, "D", out depFlightId, out std, out etd, out atd, out depChockOffTime,
                     out ciClosedTime, out bsd, out bfd, out depCounter, out depParkingBay, out depGate, out depStatus, out depRemarks, baseStation);
             else
-                depFlightDate = new DateTime(1990, 01, 01);
+                depFlightDate = Constants.NULL_DATE;
 
             // For a non-flight record there may be no arrival flight to read a chock-on time from,
             // so the caller's time is used.
