@@ -1,4 +1,4 @@
--- Sample data: flights at the base station SGN on 2026-12-01.
+-- Sample data: flights at the base station SGN on 2026-12-01, services, a contract, cities and invoices.
 insert into Flight (FlightNo, FlightDate, Direction, BaseStation, ScheduledTime, EstimatedTime, ActualTime, ChockTime, CheckinClosedTime,
     BoardingStart, BoardingFinish, CheckinCounter, Route, ACRegNo, ACType, ParkingBay, Gate, FlightNature, FlightType, Remarks, Status) values
     ('VN210', '2026-12-01', 'A', 'SGN', '0930', '0935', '0940', '0945', '', '', '', '', 'HAN-SGN', 'VN-A321', 'A321', '12', '5', 'PAX', 'SCH', 'on time', 'OK'),
@@ -20,3 +20,10 @@ insert into ServicePrice (ContractId, ServiceId, Capacity, Price, Currency, Seco
     select ContractID, ServiceId, Capacity, Price, 'USD', Charge from Contract, Service,
         (values ('GPU', 'A321', 50, 40), ('GPU', '', 45, 35), ('WCH', '', 10, 0), ('BASIC', '', 300, 0)) v (Code, Capacity, Price, Charge)
     where ServiceCode = Code;
+
+insert into ListCity (CityCode, RouteType) values ('HAN', 'D'), ('SGN', 'D'), ('DAD', 'D'), ('BKK', 'I'), ('SIN', 'I');
+
+-- VN's domestic scheduled-flight invoice for November 2026 is locked; December's is open.
+insert into GHLDInvoice (Carrier, InvoiceType, FlightType, RouteType, FromDate, ToDate, Status) values
+    ('VN', 'GHLD Invoice', 'SCH', 'D', '2026-11-01', '2026-11-30', 'LK'),
+    ('VN', 'GHLD Invoice', 'SCH', 'D', '2026-12-01', '2026-12-31', 'OK');

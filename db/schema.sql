@@ -257,3 +257,17 @@ create function accflightrevenue_calculateextraservicecharge(int, int, int, real
         lateral (select $4::numeric * $6 + case when c.BlockMinute > 0 and $5 > c.BlockMinute
             then ceil(($5 - c.BlockMinute)::numeric / c.BlockMinute) * $7 else 0 end as Amount) t
     where c.ContractId = $2 and c.ServiceId = $3 $$;
+
+-- (carrier, date, invoiceType, flightType, routeType, mode): 1 when a locked invoice of that
+-- carrier and type covers the date, else 0; mode 1 only one of that flight type and route type,
+-- where 'A' on either side matches every route type.
+create function ghldinvoice_checkcarrierinvoiceislocked(text, timestamp, text, text, text, int) returns integer language sql as $$
+    select case when exists (select 1 from GHLDInvoice where Carrier = $1 and InvoiceType = $3 and Status = 'LK'
+        and $2::date between FromDate and ToDate and ($6 = 0 or (FlightType = $4 and (RouteType = $5 or 'A' in (RouteType, $5)))))
+        then 1 else 0 end $$;
+
+-- (route "HAN-SGN-BKK"): 'I' when any city of the route is international, else 'D'; no row when
+-- none of its cities is known.
+create function sel_listcityroutetype(text) returns table (RouteType text) language sql as $$
+    select case when bool_or(RouteType = 'I') then 'I' else 'D' end from ListCity
+        where CityCode = any(string_to_array($1, '-')) having count(*) > 0 $$;
