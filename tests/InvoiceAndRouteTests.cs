@@ -1,5 +1,4 @@
 using System;
-using RevenueBLL;
 using Xunit;
 
 namespace RevenueBLL.Tests
