@@ -29,12 +29,8 @@ namespace RevenueBLL.Tests
         public void ALineIsPricedFromTheContractAndStored()
         {
             int id = Record("VN210", "A321");
-            int gpu = ServiceLineTests.ServiceId("GPU");
-            int contractId = new ContractBLL().GetContractId(id);
-            ServicePriceRow price = (ServicePriceRow)new ServicePriceBLL().GetPrice(id, gpu, contractId).Rows[0];
-            AccFlightRevenueRow row = (AccFlightRevenueRow)lines.Save(id, gpu, 1, "", "2026-12-01 10:00", "2026-12-01 12:10", "", "", 0, "", "tester", 1, false).Rows[0];
-
-            lines.GetServiceChargeInfo(ref row, contractId);
+            ServicePriceRow price = (ServicePriceRow)new ServicePriceBLL().GetPrice(id, ServiceLineTests.ServiceId("GPU"), new ContractBLL().GetContractId(id)).Rows[0];
+            AccFlightRevenueRow row = PricedLine(id, "GPU", "2026-12-01 12:10");
             DataRow stored = lines.UpdateAmount(row.AccFlightRevenueId, row.Rate, row.Amount, row.VAT, row.Currency, "priced", row.ServicePriceId, row.Capacity, "tester").Rows[0];
 
             Assert.Equal(new object[] { 50m, "A321" }, new object[] { price.Price, price.Capacity });
