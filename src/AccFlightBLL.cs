@@ -118,11 +118,12 @@ namespace RevenueBLL
             else
                 depFlightDate = Constants.NULL_DATE;
 
-            // For a non-flight record there may be no arrival flight to read a chock-on time from,
-            // so the caller's time is used.
+            // For a non-flight record there may be no flight to read a chock time from, so the
+            // caller's chock-on and chock-off times are used.
             if (!isFlight)
             {
                 arrchockOnTime = chockOnTime;
+                depChockOffTime = chockOffTime;
             }
 
             // Saving needs at least one linked flight unless the record is not a flight, so that

@@ -26,8 +26,8 @@ namespace RevenueBLL
 
         /// <summary>
         /// Fills in the rate, currency, price id and capacity from the contract price, then lets
-        /// the database work out the amount and VAT. Any error is swallowed, so the row may be left
-        /// partly filled.
+        /// the database work out the amount and VAT. Any error, including a null amount or VAT, is
+        /// thrown as BLLException.
         /// </summary>
         public void GetServiceChargeInfo(ref AccFlightRevenueRow rowAccFlightRevenue, int contractId)
         {
@@ -54,12 +54,12 @@ namespace RevenueBLL
                 Adapter.CalculateExtraServiceCharge(rowAccFlightRevenue.AccFlightId, contractId, rowAccFlightRevenue.ServiceId, rowAccFlightRevenue.Quantity,
                     rowAccFlightRevenue.TotalMinute,  rowAccFlightRevenue.Rate, secondBlockCharge, ref amount, ref vat);
 
-                // Value throws when the procedure gives back null; the empty catch then leaves the
-                // earlier Amount and VAT in place.
+                // Value throws when the procedure gives back null, as it does when the contract
+                // has no terms for the service.
                 rowAccFlightRevenue.Amount = amount.Value;
                 rowAccFlightRevenue.VAT = vat.Value;
             }
-            catch { }
+            catch (Exception ex) { throw new BLLException(ex.Message, ex); }
         }
 
         #region Select

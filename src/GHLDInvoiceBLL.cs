@@ -25,8 +25,8 @@ namespace RevenueBLL
         }
 
         /// <summary>
-        /// Returns 0 for an empty carrier or on any error, including a null result from the
-        /// database. A failure therefore reads the same as not locked.
+        /// Returns 0 for an empty carrier. Any error, including a null result from the database,
+        /// is thrown as BLLException, so a failure never reads as not locked.
         /// </summary>
         [DataObjectMethod(DataObjectMethodType.Select, true)]
         public int CheckCarrierInvoiceIsLocked(string carrier, DateTime date, string invoiceType, string flightType, string routeType, int mode)
@@ -39,10 +39,8 @@ namespace RevenueBLL
 
                 return result;
             }
-            catch 
-            { }
-
-            return 0;
+            catch (Exception ex)
+            { throw new BLLException(ex.Message, ex); }
         }
     }
 }

@@ -46,11 +46,11 @@ namespace RevenueBLL.Tests
         }
 
         [Fact]
-        public void SaveFlightInfoSavesANonFlightRecordWithTheCallersChockOnTime()
+        public void SaveFlightInfoSavesANonFlightRecordWithTheCallersChockTimes()
         {
             DataRow row = new AccFlightBLL().SaveFlightInfo(0, "", "", Day, Day, "", "", "", "0800", "0900", "", "", "towing", "tester", "", "OK", "", false, "SGN").Rows[0];
 
-            Assert.Equal("0800", row["ChockOnTime"]);
+            Assert.Equal(new object[] { "0800", "0900" }, new[] { row["ChockOnTime"], row["ChockOffTime"] });
             Assert.Equal(0, row["ArrFlightId"]);
             Assert.False((bool)row["IsFlight"]);
         }

@@ -48,15 +48,13 @@ namespace RevenueBLL.Tests
         }
 
         [Fact]
-        public void NoTermsLeaveTheLinesEarlierAmount()
+        public void NoTermsAreReportedToTheCaller()
         {
             int id = Record("VN210", "A321");
             DateTime from = Day.AddHours(10);
             AccFlightRevenueRow row = (AccFlightRevenueRow)lines.Add(id, ServiceLineTests.ServiceId("BASIC"), 1, "", from, from, "", "", 0, 7, 0.7m, "USD", "", "", 0, "", "tester", 1, false).Rows[0];
 
-            lines.GetServiceChargeInfo(ref row, new ContractBLL().GetContractId(id));
-
-            Assert.Equal(new object[] { 300m, 7m, 0.7m }, new object[] { row.Rate, row.Amount, row.VAT });
+            Assert.Throws<BLLException>(() => lines.GetServiceChargeInfo(ref row, new ContractBLL().GetContractId(id)));
         }
 
         [Fact]
