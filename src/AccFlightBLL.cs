@@ -79,7 +79,7 @@ namespace RevenueBLL
             string atd = "";
             string bsd = "";
             string bfd = "";
-            string arrchockOnTime = "";
+            string arrChockOnTime = "";
             string depChockOffTime = "";
             string arrCiClosedTime = "";
             string arrCounter = "";
@@ -102,18 +102,18 @@ namespace RevenueBLL
             string depCheckingCounter = depFlightNo;
             FlightUtils.SplitRoute(route, ref arrRoute, ref depRoute);
 
-            FlightBLL.FlightBLL fm = new FlightBLL.FlightBLL();
+            FlightBLL.FlightBLL flightBLL = new FlightBLL.FlightBLL();
             // A missing flight number leaves its id at 0 and puts Constants.NULL_DATE on that side
             // instead of the caller's date.
             if (arrFlightNo != null && arrFlightNo != "")
             {
-                fm.GetByDetails(arrFlightNo, arrFlightDate, "A", out arrFlightId, out sta, out eta, out ata, out arrchockOnTime,
+                flightBLL.GetByDetails(arrFlightNo, arrFlightDate, "A", out arrFlightId, out sta, out eta, out ata, out arrChockOnTime,
                     out arrCiClosedTime, out arrBsd, out arrBfd, out arrCounter, out arrParkingBay, out arrGate, out arrStatus, out arrRemarks, baseStation);
             }
             else
                 arrFlightDate = Constants.NULL_DATE;
             if (depFlightNo != null && depFlightNo != "")
-                fm.GetByDetails(depFlightNo, depFlightDate, "D", out depFlightId, out std, out etd, out atd, out depChockOffTime,
+                flightBLL.GetByDetails(depFlightNo, depFlightDate, "D", out depFlightId, out std, out etd, out atd, out depChockOffTime,
                     out ciClosedTime, out bsd, out bfd, out depCounter, out depParkingBay, out depGate, out depStatus, out depRemarks, baseStation);
             else
                 depFlightDate = Constants.NULL_DATE;
@@ -122,7 +122,7 @@ namespace RevenueBLL
             // caller's chock-on and chock-off times are used.
             if (!isFlight)
             {
-                arrchockOnTime = chockOnTime;
+                arrChockOnTime = chockOnTime;
                 depChockOffTime = chockOffTime;
             }
 
@@ -133,7 +133,7 @@ namespace RevenueBLL
                 // Both sides get the same registration, aircraft type, nature and type from the
                 // caller; the times, bays, gates, remarks and statuses come from the looked-up
                 // flights.
-                AccFlightDataTable dt = Save(accFlightId, arrFlightId, arrFlightNo, arrFlightDate, sta, eta, ata, arrchockOnTime, arrRoute, acRegNo, acType, arrParkingBay,
+                AccFlightDataTable dt = Save(accFlightId, arrFlightId, arrFlightNo, arrFlightDate, sta, eta, ata, arrChockOnTime, arrRoute, acRegNo, acType, arrParkingBay,
                     arrGate, flightNature, flightType, arrRemarks, arrStatus, depFlightId, depFlightNo, depFlightDate, std, etd,
                     atd, depChockOffTime, ciClosedTime, bsd, bfd, depRoute, acRegNo, acType, depParkingBay, depGate, flightNature,
                     flightType, depRemarks, depStatus, route, checkStatus, remarks, status, userId, usedFor, isFlight);
@@ -155,8 +155,8 @@ namespace RevenueBLL
         {
             string calRoute = "";
 
-            FlightBLL.FlightBLL fm = new FlightBLL.FlightBLL();
-            FlightDAL.FlightDAL.FlightDataTable dtArr = fm.GetByKey(arrFlightId);
+            FlightBLL.FlightBLL flightBLL = new FlightBLL.FlightBLL();
+            FlightDAL.FlightDAL.FlightDataTable dtArr = flightBLL.GetByKey(arrFlightId);
             FlightDAL.FlightDAL.FlightRow rowArr;
             if (dtArr.Rows.Count > 0)
                 rowArr = (FlightDAL.FlightDAL.FlightRow)dtArr.Rows[0];
@@ -168,7 +168,7 @@ namespace RevenueBLL
                 rowArr.ScheduledTime = "";
             }
             
-            FlightDAL.FlightDAL.FlightDataTable dtDep = fm.GetByKey(depFlightId);
+            FlightDAL.FlightDAL.FlightDataTable dtDep = flightBLL.GetByKey(depFlightId);
             FlightDAL.FlightDAL.FlightRow rowDep;
             if (dtDep.Rows.Count > 0)
                 rowDep = (FlightDAL.FlightDAL.FlightRow)dtDep.Rows[0];
@@ -257,10 +257,10 @@ namespace RevenueBLL
                 }
             }
 
-            AccFlightRevenueBLL _FlightRevenueBLL = new AccFlightRevenueBLL();
+            AccFlightRevenueBLL accFlightRevenueBLL = new AccFlightRevenueBLL();
             // Only services of kind "Service Charge" block deletion; serviceId 0 means all
             // services of that kind.
-            AccFlightRevenueDataTable dtFlightRevenue = _FlightRevenueBLL.GetByAccFlightId(accFlightId, "Service Charge", 0);
+            AccFlightRevenueDataTable dtFlightRevenue = accFlightRevenueBLL.GetByAccFlightId(accFlightId, "Service Charge", 0);
             if (dtFlightRevenue != null && dtFlightRevenue.Rows.Count > 0)
             {
                 delete = false;
