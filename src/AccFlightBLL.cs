@@ -97,9 +97,6 @@ namespace RevenueBLL
             string depGate = "";
             string depStatus = "OPN";
             string depRemarks = "";
-            // These counter variables are assigned but never passed on to Save.
-            string arrCheckingCounter = arrFlightNo;
-            string depCheckingCounter = depFlightNo;
             FlightUtils.SplitRoute(route, ref arrRoute, ref depRoute);
 
             FlightBLL.FlightBLL flightBLL = new FlightBLL.FlightBLL();
@@ -133,12 +130,10 @@ namespace RevenueBLL
                 // Both sides get the same registration, aircraft type, nature and type from the
                 // caller; the times, bays, gates, remarks and statuses come from the looked-up
                 // flights.
-                AccFlightDataTable dt = Save(accFlightId, arrFlightId, arrFlightNo, arrFlightDate, sta, eta, ata, arrChockOnTime, arrRoute, acRegNo, acType, arrParkingBay,
+                return Save(accFlightId, arrFlightId, arrFlightNo, arrFlightDate, sta, eta, ata, arrChockOnTime, arrRoute, acRegNo, acType, arrParkingBay,
                     arrGate, flightNature, flightType, arrRemarks, arrStatus, depFlightId, depFlightNo, depFlightDate, std, etd,
                     atd, depChockOffTime, ciClosedTime, bsd, bfd, depRoute, acRegNo, acType, depParkingBay, depGate, flightNature,
                     flightType, depRemarks, depStatus, route, checkStatus, remarks, status, userId, usedFor, isFlight);
-
-                return dt;
             }
             else
                 return null;
@@ -199,7 +194,7 @@ namespace RevenueBLL
             }
             catch { }
 
-            AccFlightDataTable dt=Save(accFlightId, arrFlightId, rowArr.FlightNo,
+            return Save(accFlightId, arrFlightId, rowArr.FlightNo,
                 rowArr.FlightDate, rowArr.ScheduledTime, rowArr.EstimatedTime, rowArr.ActualTime, rowArr.ChockTime,
                 rowArr.Route, rowArr.ACRegNo, rowArr.ACType, rowArr.ParkingBay,
                 rowArr.Gate, rowArr.FlightNature, rowArr.FlightType, rowArr.Remarks, rowArr.Status, depFlightId, rowDep.FlightNo,
@@ -207,7 +202,6 @@ namespace RevenueBLL
                 rowDep.BoardingStart, rowDep.BoardingFinish, rowDep.Route, rowDep.ACRegNo, rowDep.ACType,
                 rowDep.ParkingBay, rowDep.Gate, rowDep.FlightNature, rowDep.FlightType, rowDep.Remarks,
                 rowDep.Status, calRoute, checkStatus, remarks, status, userId, usedFor, isFlight);
-            return dt;
         }
 
         [DataObjectMethod(DataObjectMethodType.Update, true)]

@@ -35,8 +35,7 @@ namespace RevenueBLL
         [DataObjectMethod(DataObjectMethodType.Select, true)]
         public Sel_ServiceAndAccFlightRevenueDataTable GetAccFlightRevenue(string kind, int accFlightId, int mode)
         {
-            Sel_ServiceAndAccFlightRevenueTableAdapter adp = new Sel_ServiceAndAccFlightRevenueTableAdapter();
-            return adp.GetData(kind, accFlightId, mode);
+            return new Sel_ServiceAndAccFlightRevenueTableAdapter().GetData(kind, accFlightId, mode);
         }
 
         /// <summary>
