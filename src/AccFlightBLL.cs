@@ -176,7 +176,7 @@ namespace RevenueBLL
             // is swallowed and leaves calRoute empty; the record is still saved.
             try
             {
-                DateTime arrDate = new DateTime(1900, 1, 1);
+                DateTime arrDate = Constants.NULL_DATE;
                 // A chock time beats the scheduled time; "0000" counts as no time. Only the first
                 // four characters of the scheduled time are used, as HHmm.
                 if (rowArr.ChockTime != "" && rowArr.ChockTime != "0000")
@@ -184,7 +184,7 @@ namespace RevenueBLL
                 else if (rowArr.ScheduledTime != "" && rowArr.ScheduledTime != "0000")
                    arrDate = DateAndString.TimeStringToDate(rowArr.FlightDate, rowArr.ScheduledTime.Substring(0, 4));
 
-                DateTime depDate = new DateTime(1900, 1, 1);
+                DateTime depDate = Constants.NULL_DATE;
                 if (rowDep.ChockTime != "" && rowDep.ChockTime != "0000")
                     depDate = DateAndString.TimeStringToDate(rowDep.FlightDate, rowDep.ChockTime);
                 else if (rowDep.ScheduledTime != "" && rowDep.ScheduledTime != "0000")
