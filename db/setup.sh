@@ -4,8 +4,9 @@
 set -e
 cd "$(dirname "$0")"
 command -v mono >/dev/null || { apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-devel; }
-# A server that was stopped uncleanly leaves its socket lock behind, and a live process may now have its PID.
-pgrep -x postgres >/dev/null || rm -f /var/run/postgresql/.s.PGSQL.*
+# A server that was killed leaves its socket lock behind, naming a PID that a zombie or another process
+# may still hold; when the cluster is down (its own status check), that lock is stale.
+service postgresql status >/dev/null || rm -f /var/run/postgresql/.s.PGSQL.*
 service postgresql start
 su postgres -c "psql -q -v ON_ERROR_STOP=1" <<'SQL'
 set client_min_messages = warning;
